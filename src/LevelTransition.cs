@@ -1,0 +1,82 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.UI;
+
+[System.Serializable]
+public class LevelTransition : CommonBehaviour
+{
+	public LevelButton nextLevel;
+	public Button intro;
+
+	public float waypointDelay;
+	public AudioClip waypointAudio;
+
+	private bool shown;
+	
+	public virtual void Unlock()
+	{
+		LevelTransition transition = this;
+		
+		if (!shown)
+		{
+			shown = true;
+			transition.StartCoroutine( transition.Sequence() );
+		}      
+	}
+	
+	public virtual void Show()
+	{
+		LevelTransition transition = this;
+
+		if (!shown)
+		{
+			shown = true;
+			for (int i = 0; i < transform.childCount; i++)
+				transition.SetWaypoint(transform.GetChild(i).gameObject);
+			
+			if (intro)
+			{
+				intro.interactable = true;
+				intro.GetComponent<LevelTransition>().Show();
+			}
+		}      
+	}
+
+	public virtual LevelButton NextLevel()
+	{
+		return nextLevel ? nextLevel : intro ? intro.GetComponent<LevelTransition>().nextLevel : null;
+	}
+
+	private void SetWaypoint(GameObject waypoint)
+	{
+		Toggle toggle = waypoint.GetComponent<Toggle>();
+
+		if (toggle && toggle.isOn == false)
+			toggle.isOn = true;
+	}
+	
+	IEnumerator Sequence()
+	{
+		for (int i = 0; i < transform.childCount; i++)
+		{
+			yield return new WaitForSeconds(waypointDelay);
+			SetWaypoint(transform.GetChild(i).gameObject);
+			PlayOneShot(waypointAudio);
+		}		
+		
+		yield return new WaitForSeconds(waypointDelay);
+		
+		if (nextLevel)
+		{
+			nextLevel.Unlock();
+			gameObject.SendMessageUpwards("ScrollTo", nextLevel.gameObject);
+		}
+		else if (intro)
+		{
+			intro.interactable = true;
+			intro.onClick.Invoke();
+		}
+		else
+			Debug.LogWarning("No intro or next level defined for transition", this);
+	}
+}
