@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// The game modes.
+/// </summary>
+[Serializable]
+public enum GameModes {
+	MainGameMode
+}
