@@ -37,19 +37,10 @@ public class LoadSave : MonoBehaviour{
 		LoadString( "DeathCounter" );
 	}
 	/// <summary>
-	/// Saves the data of the levels. Basically is one big string with the saved values of levels.
+	/// Saves the data of the levels to the cloud save.
 	/// </summary>
 	public virtual void SaveLevels ( ) {
-		string StringToSaveStars = null;
-		string StringToSaveUnlocked = null;
-		// Covers levels 1 to 59.
-		for ( int i = 1; i < 60; i++ ) {
-			StringToSaveStars = StringToSaveStars + PlayerPrefs.GetInt( "lvl-" + i + Persistance.LevelUnlockedKey, 0 )
-				+ " ";
-			
-			StringToSaveUnlocked = StringToSaveUnlocked + PlayerPrefs.GetInt( "lvl-" + i + Persistance.LevelStarsKey, 0 )
-				+ " ";
-		}
+		Persistance.SaveLevels( );
 	}
 	/// <summary>
 	/// Opens all levels at stars 3, for testing purposes only.
@@ -91,6 +82,14 @@ public class LoadSave : MonoBehaviour{
 	public virtual void LoadCombinedString ( object StringToLoad, object StringKey ) {
 		string[] states = null;
 		object BaseStars = null;
+		// One value a level, from lvl-1 on; a value missing from the cloud leaves the local one.
+		BaseStars = CloudSave.Get( ( string )StringToLoad );
+		if ( BaseStars != null ) {
+			states = ( ( string )BaseStars ).Split( new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries );
+			for ( int i = 0; i < states.Length; i++ )
+				PlayerPrefs.SetInt( "lvl-" + ( i + 1 ) + StringKey, int.Parse( states[ i ] ) );
+		}
+		LoadCounter( );
 	}
 	/// <summary>
 	/// Loads the string.
@@ -99,6 +98,10 @@ public class LoadSave : MonoBehaviour{
 	/// String to load.
 	/// </param>
 	public virtual void LoadString ( object StringToLoad ) {
+		string value = CloudSave.Get( ( string )StringToLoad );
+		if ( value != null )
+			PlayerPrefs.SetInt( ( string )StringToLoad, int.Parse( value ) );
+		LoadCounter( );
 	}
 	
 	private void LoadCounter ( ) {

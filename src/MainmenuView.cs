@@ -159,14 +159,14 @@ public class MainmenuView : CommonBehaviour
 	
 		int stars = Persistance.GetLevelStars(level);
 		
-		float time = PlayerPrefs.GetFloat(Application.loadedLevelName + ".time", 1234.5f);		
+		float time = PlayerPrefs.GetFloat(level + ".time", 1234.5f);		
 		int minutes = Mathf.FloorToInt(time / 60);
 		float seconds = time % 60;
 		
 		selectedLevel = level;
 
 		levelNumber.text = view.LevelNumberString(selectedLevel);
-		levelScore.text = PlayerPrefs.GetInt(Application.loadedLevelName + ".score", 0).ToString();
+		levelScore.text = PlayerPrefs.GetInt(level + ".score", 0).ToString();
 		levelTime.text = string.Format("{0:00.}:{1:00.}", minutes, seconds);
 
 		for (int i = 0; i < this.stars.Length; i++)
