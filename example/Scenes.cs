@@ -80,8 +80,8 @@ public static class Scenes {
 		view.debugInfo = Add<Text>( "debug", hud );
 		view.gameScore = Add<Text>( "score", hud );
 		view.gameTime = Add<Text>( "time", hud );
-		view.restrartButton = Obj( "restart", hud );
-		view.checkpointButton = Obj( "checkpoint", hud, false );
+		view.restrartButton = Obj( "restart button", hud );
+		view.checkpointButton = Obj( "checkpoint button", hud, false );
 		view.rubyAddWindow = Obj( "ruby shop", hud, false );
 		view.idolAddWindow = Obj( "idol shop", hud, false );
 		view.pauseWindow = Obj( "pause", hud, false );

@@ -139,8 +139,8 @@ public class GameController : CommonBehaviour {
             checkpointService.Reset();
             FSMUtil.fireEvent(player, "Ressurect");
             
-            // Writes back the value read above unchanged.
-            PlayerPrefs.SetInt("items.idol", cost);
+            // Resurrecting takes one idol.
+            PlayerPrefs.SetInt("items.idol", cost - 1);
         }
         return result;
     }
@@ -169,7 +169,7 @@ public class GameController : CommonBehaviour {
     /// </param>
     public override void pushMagic(GameObject target)
     {
-
+        magicStack.Push(target.GetComponent<MagicObject>());
     }
     /// <summary>
     /// Uses the magic.

@@ -88,8 +88,6 @@ public class GameplayView : MonoBehaviour
 		// Resurrect timer
 		if (resurrectWindow.activeSelf)
 		{	
-			deathTime = Time.unscaledTime;
-
 			float dT = resurrectTimeout - (Time.unscaledTime - deathTime);
 			if (dT < 0)
 			{

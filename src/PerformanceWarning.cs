@@ -15,6 +15,7 @@ public class PerformanceWarning : MonoBehaviour
 	public void Start()
 	{
 		label = GetComponent<Text>();
+		StartCoroutine(Blink());
 	}
 
 	public void Update()
