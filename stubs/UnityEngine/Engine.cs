@@ -41,7 +41,7 @@ namespace UnityEngine
 			Time.unscaledTime += seconds;
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
-			List<MonoBehaviour> live = objects.Where( g => g.activeInHierarchy ).SelectMany( g => g.components ).OfType<MonoBehaviour>( ).ToList( );
+			MonoBehaviour[] live = ( MonoBehaviour[] )Object.FindObjectsOfType( typeof( MonoBehaviour ) );
 			foreach ( MonoBehaviour b in live )
 				if ( !b.started && Runs( b ) ) {
 					b.started = true;
