@@ -81,7 +81,7 @@ public class GameplayView : MonoBehaviour
 		else
 		{
 			framecount += 1;
-			fps += (1.0f / Time.deltaTime) * Time.timeScale;
+			fps += 1.0f / Time.unscaledDeltaTime;
 		}
 		
 		

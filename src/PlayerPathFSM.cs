@@ -15,7 +15,6 @@ public class PlayerPathFSM : MonoBehaviour{
 	/// </summary>
 	private List<PlayerState> mTileState;
 	private bool mIsWet;
-	private bool mIsTotem;
 	
 	public PlayerPathFSM ( ) {
 		mTileState = new List<PlayerState>( );
@@ -167,7 +166,7 @@ public class PlayerPathFSM : MonoBehaviour{
             }
             else {
                 tempState.tryDoor = false;
-                tempState.isValid = tempState.tile.currentFactory == "DoorFactory";
+                tempState.isValid = tile.currentFactory != "DoorFactory";
             }
             return tempState != null && tempState.isValid;
         }
@@ -211,11 +210,10 @@ public class PlayerPathFSM : MonoBehaviour{
 	
 	public virtual bool isTotem {
 		get {
-			// Reads the last recorded state; the setter stores a field this getter never reads.
 			return mTileState.Count > 0 && mTileState[ mTileState.Count - 1 ].isTotem;
 		}
 		set {
-			mIsTotem = value;
+			if ( mTileState.Count > 0 ) mTileState[ mTileState.Count - 1 ].isTotem = value;
 		}
 	}
 	

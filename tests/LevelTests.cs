@@ -239,6 +239,7 @@ public class LevelTests : GameTest {
 		Tile t2 = Named( "tile 2" ).GetComponent<Tile>( ), t3 = Named( "tile 3" ).GetComponent<Tile>( ), door = Named( "tile 4" ).GetComponent<Tile>( );
 		path.startPath( t2 );
 		path.addTile( t3 );
+		Assert.True( path.validateNextTile( Named( "tile 5" ).GetComponent<Tile>( ) ) );
 		Assert.False( path.validateNextTile( door ) );
 		path.addTile( door );
 		Assert.False( draw.canContinue );

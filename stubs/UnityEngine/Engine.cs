@@ -39,6 +39,7 @@ namespace UnityEngine
 		public static void Step( float seconds ) {
 			frame++;
 			Time.unscaledTime += seconds;
+			Time.unscaledDeltaTime = seconds;
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
 			MonoBehaviour[] live = ( MonoBehaviour[] )Object.FindObjectsOfType( typeof( MonoBehaviour ) );
@@ -160,7 +161,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float time, deltaTime, unscaledTime;
+		public static float time, deltaTime, unscaledTime, unscaledDeltaTime;
 		public static float timeScale = 1;
 	}
 
