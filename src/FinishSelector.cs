@@ -41,10 +41,6 @@ public class FinishSelector : MonoBehaviour{
 			if ( tile.isEmpty && other.gameObject.GetComponent<Player>( ) ) {
 				GameObject player = other.gameObject;
 				
-				Tile pTile = player.GetComponent<Player>( ).currentTile;
-				Tile fTile = TileUtil.tileFromPosition( gameObject.transform.position );
-				MainPlayerFSM fsm = player.GetComponent<MainPlayerFSM>( );
-				
 				if( validateTotems( ) ) {
 
     				tile.OnTriggerStay(other);

@@ -24,11 +24,9 @@ public class HideArea : CommonBehaviour {
 	/// The Collider
 	/// </param>
 	public override void OnTriggerEnter ( Collider other ) {
-
-        Collider en = other;
-		if ( en.gameObject.tag == targetTag )
+		if ( other.gameObject.tag == targetTag )
 			ExecuteDelayed(new Action(delegate {
-				FSMUtil.fireEvent( en.gameObject, "Hide" );
+				FSMUtil.fireEvent( other.gameObject, "Hide" );
 				PlayRandomSound( hideAudio );
 				PlayEffects( hideEffects );
 			}), 0f);

@@ -39,31 +39,27 @@ public class LevelButton : CommonBehaviour
 
 	void Start()
 	{
-		LevelButton levelButton = this;
-		
 		bool unlocked = Persistance.GetLevelUnlocked(id);
 		int completed = Persistance.GetLevelStars(id);
 		
 		bool availableByTransition = previous != null ? Persistance.GetLevelUnlocked(previous.id) || previous.initiallyOpen : false;
 		
 		if (completed > -1)
-			levelButton.StartCompleted(completed);
+			StartCompleted(completed);
 		else if(unlocked || initiallyOpen) // in case of debug from world where all previous are hidden:
-			levelButton.StartUnlocked();
+			StartUnlocked();
 		else if (availableByTransition) // locked with item or condition unlock. current level unlocked with coin but this is still locked
-			levelButton.StartLocked();
+			StartLocked();
 		else
-			levelButton.StartLocked();
+			StartLocked();
 														
 		started = true;
 	}
 
 	void OnEnable()
 	{
-		LevelButton levelButton = this;
-		
 		if (started)
-			levelButton.Start();
+			Start();
 	}
 
 	public virtual void OnPlayClick()
@@ -75,8 +71,7 @@ public class LevelButton : CommonBehaviour
 	{ 	
 		get 
 		{
-			bool locked = !string.IsNullOrEmpty(unlockItem) && unlockAmount > 0;
-			return locked; 
+			return !string.IsNullOrEmpty(unlockItem) && unlockAmount > 0;
 		}
 	}
 	
@@ -84,30 +79,26 @@ public class LevelButton : CommonBehaviour
 	
 	private void StartCompleted(int stars)
 	{
-		LevelButton levelButton = this;
-		
 		button.interactable = true;
 		button.targetGraphic.enabled = true;
 		locked.SetActive(false);
 		itemLocked.SetActive(false);
 		completed.SetActive(true);				
 		
-		levelButton.UpdateStars(stars);
+		UpdateStars(stars);
 		
         if (id == Persistance.GetLevelCompleted())
         {
 			gameObject.SendMessageUpwards("ScrollTo", gameObject);
-			levelButton.UnlockTransitions();
+			UnlockTransitions();
         }
 		else
-			levelButton.ShowTransitions();
+			ShowTransitions();
 	}
 
 
 	private void StartUnlocked()
 	{
-		LevelButton levelButton = this;
-		
 		button.interactable = true;
 		button.targetGraphic.enabled = true;
 		locked.SetActive(false);
@@ -116,8 +107,8 @@ public class LevelButton : CommonBehaviour
 		completed.SetActive(false);
 		
 
-		levelButton.UpdateStars(0);
-		levelButton.AnimateActive();
+		UpdateStars(0);
+		AnimateActive();
 		
 		gameObject.SendMessageUpwards("ScrollTo", gameObject);
 	}
@@ -133,21 +124,17 @@ public class LevelButton : CommonBehaviour
 
 	private void StartLocked()
 	{
-		LevelButton levelButton = this;
-		
 		button.interactable = false;
 		button.targetGraphic.enabled = true;
 		locked.SetActive(true);
 		itemLocked.SetActive(false);
 		completed.SetActive(false);
 		
-		levelButton.UpdateStars(0);
+		UpdateStars(0);
 	}
 	
 	public virtual void Unlock()
 	{
-		LevelButton levelButton = this;
-		
 		locked.SetActive(false);		//text and icon material
 		
 		if (ItemLocked)
@@ -157,22 +144,20 @@ public class LevelButton : CommonBehaviour
 			button.interactable = true;
 		    PlayOneShot(unlockAudio);
 			Persistance.SetLevelUnlocked(id, true);		
-			levelButton.StartNextLevels();
-			levelButton.AnimateActive();
+			StartNextLevels();
+			AnimateActive();
 		}
 	}
 	
 	public virtual void UnlockItem()
 	{			
-		LevelButton levelButton = this;
-		
 		if (Persistance.TryRemoveItem(unlockItem, unlockAmount))
 		{
 			button.interactable = true;
 			itemLocked.SetActive(false);
 		    PlayOneShot(unlockAudio);
 			Persistance.SetLevelUnlocked(id, true);		
-			levelButton.StartNextLevels();
+			StartNextLevels();
 		}
 	}
 

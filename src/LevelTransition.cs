@@ -15,24 +15,20 @@ public class LevelTransition : CommonBehaviour
 	
 	public virtual void Unlock()
 	{
-		LevelTransition transition = this;
-		
 		if (!shown)
 		{
 			shown = true;
-			transition.StartCoroutine( transition.Sequence() );
+			StartCoroutine( Sequence() );
 		}      
 	}
 	
 	public virtual void Show()
 	{
-		LevelTransition transition = this;
-
 		if (!shown)
 		{
 			shown = true;
 			for (int i = 0; i < transform.childCount; i++)
-				transition.SetWaypoint(transform.GetChild(i).gameObject);
+				SetWaypoint(transform.GetChild(i).gameObject);
 			
 			if (intro)
 			{

@@ -155,8 +155,6 @@ public class MainmenuView : CommonBehaviour
 	
 	public virtual void OnLevelClick(string level)
 	{
-		MainmenuView view = this;
-	
 		int stars = Persistance.GetLevelStars(level);
 		
 		float time = PlayerPrefs.GetFloat(level + ".time", 1234.5f);		
@@ -165,7 +163,7 @@ public class MainmenuView : CommonBehaviour
 		
 		selectedLevel = level;
 
-		levelNumber.text = view.LevelNumberString(selectedLevel);
+		levelNumber.text = LevelNumberString(selectedLevel);
 		levelScore.text = PlayerPrefs.GetInt(level + ".score", 0).ToString();
 		levelTime.text = string.Format("{0:00.}:{1:00.}", minutes, seconds);
 
