@@ -77,7 +77,7 @@ public class FinishSelector : MonoBehaviour{
 		// Wins only when enough players arrived, as set by the first finish tile, and all of them
 		// have gone inactive; otherwise teleports are re-snapped.
 		if( mPlayerList.Count >= finishList[0].numberOfPlayersToWin && isReadyPlayers( ) )
-			( ( GameController ) GameObject.FindWithTag( "GameController" ).GetComponent( typeof( GameController ) ) ).winLevel( );
+			GameObject.FindWithTag( "GameController" ).GetComponent<GameController>( ).winLevel( );
 		else GameController.sharedInstance( ).updateTeleports( );
 	}
 	

@@ -57,13 +57,7 @@ public class LoadSave : MonoBehaviour{
 	/// </summary>
 	public virtual void DeathCounter ( ) {
 		
-		int tempCounter;
-		
-		if (PlayerPrefs.GetInt("DeathCounter") != null) {
-			tempCounter = PlayerPrefs.GetInt("DeathCounter");
-		} else {
-			tempCounter = 0;
-		}
+		int tempCounter = PlayerPrefs.GetInt("DeathCounter");
 		
 		tempCounter++;
 		PlayerPrefs.SetInt("DeathCounter", tempCounter);
@@ -79,13 +73,11 @@ public class LoadSave : MonoBehaviour{
 	/// <param name='StringKey'>
 	/// String key.
 	/// </param>
-	public virtual void LoadCombinedString ( object StringToLoad, object StringKey ) {
-		string[] states = null;
-		object BaseStars = null;
+	public virtual void LoadCombinedString ( string StringToLoad, string StringKey ) {
 		// One value a level, from lvl-1 on; a value missing from the cloud leaves the local one.
-		BaseStars = CloudSave.Get( ( string )StringToLoad );
-		if ( BaseStars != null ) {
-			states = ( ( string )BaseStars ).Split( new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries );
+		string combined = CloudSave.Get( StringToLoad );
+		if ( combined != null ) {
+			string[] states = combined.Split( new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries );
 			for ( int i = 0; i < states.Length; i++ )
 				PlayerPrefs.SetInt( "lvl-" + ( i + 1 ) + StringKey, int.Parse( states[ i ] ) );
 		}
@@ -97,10 +89,10 @@ public class LoadSave : MonoBehaviour{
 	/// <param name='StringToLoad'>
 	/// String to load.
 	/// </param>
-	public virtual void LoadString ( object StringToLoad ) {
-		string value = CloudSave.Get( ( string )StringToLoad );
+	public virtual void LoadString ( string StringToLoad ) {
+		string value = CloudSave.Get( StringToLoad );
 		if ( value != null )
-			PlayerPrefs.SetInt( ( string )StringToLoad, int.Parse( value ) );
+			PlayerPrefs.SetInt( StringToLoad, int.Parse( value ) );
 		LoadCounter( );
 	}
 	

@@ -210,7 +210,7 @@ public class MainmenuView : CommonBehaviour
 
 	private string LevelNumberString(string name)
 	{
-		string[] parse = name.Split("-"[0]);
+		string[] parse = name.Split('-');
 		string value = "Err";
 		
 		if (parse.Length > 1)

@@ -78,7 +78,7 @@ public static class Persistance {
 		string StringToSaveStars = null;
 		string StringToSaveUnlocked = null;
 		// Covers levels 1 to 59; a level never completed is saved with -1 stars.
-		for ( int i = 1; i < 60; i++ ) {
+		for ( int i = 1; i < numberOfLevels; i++ ) {
 			StringToSaveStars = StringToSaveStars + PlayerPrefs.GetInt( "lvl-" + i + Persistance.LevelStarsKey, -1 )
 				+ " ";
 			

@@ -33,7 +33,7 @@ public class PlayerPathFSM : MonoBehaviour{
 		mTileState.Clear( );
 		
 		// The seed state starts with every item key currently in the Backpack map.
-		newState.initializeStateList( ( ( Backpack ) gameObject.GetComponent( typeof( Backpack ) ) ).getItemMap( ) );
+		newState.initializeStateList( gameObject.GetComponent<Backpack>( ).getItemMap( ) );
 		if ( mIsWet ) newState.wet = true;
 		
 		// Carrying a totem at the start marks the whole path as totem until a later state clears
@@ -95,13 +95,13 @@ public class PlayerPathFSM : MonoBehaviour{
 			
 			// With an empty path, drawing is always allowed again.
 			if ( mTileState.Count > 0 )  {
-                ( ( DrawPath ) gameObject.GetComponent( typeof( DrawPath ) ) ).canContinue = mTileState[ mTileState.Count - 1 ].isValid && (!isSilence || !isSilence);
+                gameObject.GetComponent<DrawPath>( ).canContinue = mTileState[ mTileState.Count - 1 ].isValid && !isSilence;
 				
                 if (currentState != null)
                     gameObject.BroadcastMessage("updateCombo", currentState.moneyItemCount, SendMessageOptions.DontRequireReceiver);
             }
 			else
-				( ( DrawPath ) gameObject.GetComponent( typeof( DrawPath ) ) ).canContinue = true;
+				gameObject.GetComponent<DrawPath>( ).canContinue = true;
 		}
 	}
 
@@ -143,7 +143,7 @@ public class PlayerPathFSM : MonoBehaviour{
 		}
 		
 		// can not continue if the last state added is not valid, AKA mechanic set the next tile as invalid.
-		((DrawPath)gameObject.GetComponent( typeof( DrawPath ) )).canContinue = mTileState.Count <= 1 || mTileState[ mTileState.Count - 1 ].isValid;
+		gameObject.GetComponent<DrawPath>( ).canContinue = mTileState.Count <= 1 || mTileState[ mTileState.Count - 1 ].isValid;
 		
 		
 		if (currentState != null)
