@@ -40,12 +40,12 @@ public class LevelButton : CommonBehaviour
 	void Start()
 	{
 		bool unlocked = Persistance.GetLevelUnlocked(id);
-		int completed = Persistance.GetLevelStars(id);
+		int starCount = Persistance.GetLevelStars(id);
 		
 		bool availableByTransition = previous != null ? Persistance.GetLevelUnlocked(previous.id) || previous.initiallyOpen : false;
 		
-		if (completed > -1)
-			StartCompleted(completed);
+		if (starCount > -1)
+			StartCompleted(starCount);
 		else if(unlocked || initiallyOpen) // in case of debug from world where all previous are hidden:
 			StartUnlocked();
 		else if (availableByTransition) // locked with item or condition unlock. current level unlocked with coin but this is still locked

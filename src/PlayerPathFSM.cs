@@ -81,11 +81,11 @@ public class PlayerPathFSM : MonoBehaviour{
 		if ( mTileState.Count > 0 )  {
 			tile.transform.BroadcastMessage( "deleteObjectLightingTile", SendMessageOptions.DontRequireReceiver );
 
-			ITileFactory selectionManager = tile.transform.gameObject.GetComponent( tile.currentFactory ) as ITileFactory;
+			ITileFactory factory = tile.transform.gameObject.GetComponent( tile.currentFactory ) as ITileFactory;
 
 			// A silent removal skips the factory's deselect step.
-			if ( selectionManager != null && !isSilence ) 
-				selectionManager.deselectTile( );
+			if ( factory != null && !isSilence ) 
+				factory.deselectTile( );
 
 			mTileState.RemoveAt( mTileState.Count - 1 );
 			
@@ -117,11 +117,11 @@ public class PlayerPathFSM : MonoBehaviour{
 		// Any tile that has logic to compute the player state get it from the behavior,
 		// Others grab from the last state not changing it.
 		if ( tile.transform.gameObject.GetComponent( tile.currentFactory ) ) {
-			ITileFactory tileBehaviour = tile.transform.gameObject.GetComponent( tile.currentFactory ) as ITileFactory;
+			ITileFactory factory = tile.transform.gameObject.GetComponent( tile.currentFactory ) as ITileFactory;
 			
 			// With only the seed in the list, the first tile reuses the seed object itself, so
 			// later edits to this state also change index 0.
-			PlayerState tempState = mTileState.Count == 1 ? mTileState[ 0 ] : tileBehaviour.proccessState( mTileState[ mTileState.Count - 1 ], gameObject, false );
+			PlayerState tempState = mTileState.Count == 1 ? mTileState[ 0 ] : factory.proccessState( mTileState[ mTileState.Count - 1 ], gameObject, false );
 			
 			tempState.tile = tile;
 			tempState.isTotem = tile.totemLocked || tempState.isTotem;
@@ -181,10 +181,10 @@ public class PlayerPathFSM : MonoBehaviour{
 			if ( tile && tile.transform.gameObject.GetComponent( tile.currentFactory ) )
 				if ( tile != mTileState[ 0 ].tile ) // Cant process first tile, because it wont have any state to process
                     if (mTileState.Count != 1) { 
-					ITileFactory proccesor = tile.transform.gameObject.GetComponent( tile.currentFactory ) as ITileFactory;
+					ITileFactory factory = tile.transform.gameObject.GetComponent( tile.currentFactory ) as ITileFactory;
 				    // Every behaviour on the path is processed against the last state, not the
 				    // state recorded for its own tile.
-				    proccesor.proccessState( mTileState[mTileState.Count - 1], gameObject, true );
+				    factory.proccessState( mTileState[mTileState.Count - 1], gameObject, true );
 				}
 		}
 	}

@@ -79,26 +79,26 @@ public class PlayerState{
 	/// <summary>
 	/// Adds the state.
 	/// </summary>
-	public virtual void addState ( GameObject name ) {
-		mStateList.Add( name );
+	public virtual void addState ( GameObject item ) {
+		mStateList.Add( item );
 	}
 	/// <summary>
 	/// Removes the state.
 	/// </summary>
-	public virtual void removeState ( GameObject name ) {
-		mStateList.Remove( name );
+	public virtual void removeState ( GameObject item ) {
+		mStateList.Remove( item );
 	}
 	/// <summary>
-	/// Determines whether this instance has state the specified name.
+	/// Determines whether this instance holds the specified item.
 	/// </summary>
 	/// <returns>
-	/// <c>true</c> if this instance has state the specified name; otherwise, <c>false</c>.
+	/// <c>true</c> if this instance holds the specified item; otherwise, <c>false</c>.
 	/// </returns>
-	/// <param name='name'>
-	/// If set to <c>true</c> name.
+	/// <param name='item'>
+	/// Item.
 	/// </param>
-	public virtual bool hasState ( GameObject name ) {
-		return mStateList.Contains( name );
+	public virtual bool hasState ( GameObject item ) {
+		return mStateList.Contains( item );
 	}
 	/// <summary>
 	/// Tries to open a Door.
